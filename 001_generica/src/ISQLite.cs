@@ -1,0 +1,7 @@
+namespace generica
+{
+    public interface ISQLite
+    {
+        SQLite.SQLiteConnection GetConnection();
+    }
+}

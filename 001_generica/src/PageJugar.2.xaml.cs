@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace generica
+{
+  public partial class PageJugar : ContentPage
+  {
+  }
+}
