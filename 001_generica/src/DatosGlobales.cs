@@ -10,7 +10,6 @@ using System.Threading.Tasks;
 using System.Security.Cryptography;
 using generica.Idiomas;
 using Plugin.SimpleAudioPlayer;
-using Plugin.MtAdmob;
 
 namespace generica
 {
@@ -124,9 +123,9 @@ namespace generica
             Hito H17 = new Hito() { Id = 17, NombreDato = "H17_JUGAR_10000_RETOS", Nombre = Textos.Hito17_Titulo, Descripcion = Textos.Hito17_Descripcion, Imagen = "reloj_pared.png", ColorFondo = Color.LightPink };
 
             //TIPO HITOS RETOS JUGAR DUELO
-            Hito H18 = new Hito() { Id = 18, NombreDato = "H18_JUGAR_50_DUELOS", Nombre = Textos.Hito18_Titulo, Descripcion = Textos.Hito18_Titulo, Imagen = "espada.png", ColorFondo = Color.CornflowerBlue };
-            Hito H19 = new Hito() { Id = 19, NombreDato = "H19_JUGAR_300_DUELOS", Nombre = Textos.Hito19_Titulo, Descripcion = Textos.Hito19_Titulo, Imagen = "espada.png", ColorFondo = Color.CornflowerBlue };
-            Hito H20 = new Hito() { Id = 20, NombreDato = "H20_JUGAR_2000_DUELOS", Nombre = Textos.Hito20_Titulo, Descripcion = Textos.Hito20_Titulo, Imagen = "espada.png", ColorFondo = Color.CornflowerBlue };
+            Hito H18 = new Hito() { Id = 18, NombreDato = "H18_JUGAR_50_DUELOS", Nombre = Textos.Hito18_Titulo, Descripcion = Textos.Hito18_Descripcion, Imagen = "espada.png", ColorFondo = Color.CornflowerBlue };
+            Hito H19 = new Hito() { Id = 19, NombreDato = "H19_JUGAR_300_DUELOS", Nombre = Textos.Hito19_Titulo, Descripcion = Textos.Hito19_Descripcion, Imagen = "espada.png", ColorFondo = Color.CornflowerBlue };
+            Hito H20 = new Hito() { Id = 20, NombreDato = "H20_JUGAR_2000_DUELOS", Nombre = Textos.Hito20_Titulo, Descripcion = Textos.Hito20_Descripcion, Imagen = "espada.png", ColorFondo = Color.CornflowerBlue };
 
             // The list is replaced on every call rather than appended to, so calling this again
             // does not create duplicates.

@@ -52,6 +52,13 @@ namespace generica
             datosGlobales.height = height;
             datosGlobales.width = width;
             RecuperarSettings();
+            // A stored language is put in force again, and the texts already built follow it.
+            if (!string.IsNullOrEmpty(datosGlobales.config.IdiomaRecursos))
+            {
+                generica.Idiomas.Textos.Culture = new System.Globalization.CultureInfo(datosGlobales.config.IdiomaRecursos);
+                ActualizarIdioma();
+                datosGlobales.CrearListaHitos();
+            }
             // The symbol count is set after the settings are loaded, so it always ends up as 7 no
             // matter what the settings held. The deck is then built from that count.
             datosGlobales.numSimbolos = 7;

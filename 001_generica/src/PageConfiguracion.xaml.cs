@@ -1,6 +1,5 @@
 using generica.Clases;
 using generica.Idiomas;
-using generica.VistasCS;
 using MarcTron.Plugin;
 using MarcTron.Plugin.Controls;
 using MarcTron.Plugin.Extra;
@@ -198,7 +197,7 @@ namespace generica
 
         void OnButtonClickedEditarAllJugadores(object sender, EventArgs args)
         {
-            Clases.DatosConfigEtc.EvitarDobleClick(sender);
+            DatosConfigEtc.EvitarDobleClick(sender);
             Navigation.PushModalAsync(new PageEditarAllJugadores(datosGlobales), false);
         }
 
@@ -256,13 +255,13 @@ namespace generica
 
         void OnButtonClickedCofre(object sender, EventArgs args)
         {
-            Clases.DatosConfigEtc.EvitarDobleClick(sender);
+            DatosConfigEtc.EvitarDobleClick(sender);
             Navigation.PushModalAsync(new PageCofre(datosGlobales), false);
         }
 
         void OnButtonClickedPruebaPopUp(object sender, EventArgs args)
         {
-            Clases.DatosConfigEtc.EvitarDobleClick(sender);
+            DatosConfigEtc.EvitarDobleClick(sender);
 
             // Only the first five milestones, in the order ListaHitos holds them, go to the streak
             // popup.
@@ -285,7 +284,7 @@ namespace generica
 
         void OnButtonClickedLog(object sender, EventArgs args)
         {
-            Clases.DatosConfigEtc.EvitarDobleClick(sender);
+            DatosConfigEtc.EvitarDobleClick(sender);
             Navigation.PushModalAsync(new PageLog(datosGlobales), false);
         }
 

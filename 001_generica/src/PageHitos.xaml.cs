@@ -5,7 +5,7 @@ using System.Linq;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using generica.Utils;
+using static generica.Utils;
 
 namespace generica
 {

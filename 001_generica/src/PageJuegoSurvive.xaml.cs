@@ -10,7 +10,6 @@ using System.Threading.Tasks;
 using MarcTron.Plugin.Controls;
 using MarcTron.Plugin;
 using Xamarin.Forms.Shapes;
-using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Services;
 using System.Globalization;
 using Rectangle = Xamarin.Forms.Rectangle;
@@ -332,9 +331,6 @@ namespace generica
             {
                 recordAux = datosGlobales.config.JugadorActual.RecordSurviveIncrementoTotal;
             }
-            // The culture is fixed before the localized strings are read, so the result texts
-            // always come from the same language.
-            Idiomas.Textos.Culture = new CultureInfo("fr-FR");
             res2 = Idiomas.Textos.Juego_Record + " " + recordAux.ToString() +" " +Idiomas.Textos.Juego_Pts;
             // The record is only overwritten on a strictly higher score. A tie leaves it and the
             // records screen untouched.

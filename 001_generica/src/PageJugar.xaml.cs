@@ -2,6 +2,7 @@ using MarcTron.Plugin.Controls;
 using MarcTron.Plugin.Extra;
 using System;
 using System.Collections.Generic;
+using generica.Clases;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -5,9 +5,7 @@ using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Rg.Plugins.Popup.Pages;
-using Rg.Plugins.Popup.Extensions;
 using generica.Clases;
-using generica.Databases;
 using generica.Idiomas;
 
 namespace generica

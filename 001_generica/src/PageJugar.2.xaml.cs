@@ -1,8 +1,0 @@
-using Xamarin.Forms;
-
-namespace generica
-{
-  public partial class PageJugar : ContentPage
-  {
-  }
-}
