@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using SQLite;
 
+[assembly: Xamarin.Forms.Dependency(typeof(generica.Droid.SqliteService))]
+
 namespace generica.Droid
 {
     public class SqliteService : ISQLite

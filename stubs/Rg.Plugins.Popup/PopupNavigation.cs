@@ -2,12 +2,13 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Rg.Plugins.Popup.Pages;
+using Xamarin.Forms;
 
 namespace Rg.Plugins.Popup.Services
 {
     /// <summary>
-    /// Keeps the popups shown, the last one on top. A push sends the page Appearing, a pop sends
-    /// the top one Disappearing.
+    /// Keeps the popups shown, the last one on top, as children of the application. A push sends
+    /// the page Appearing, a pop sends the top one Disappearing.
     /// </summary>
     public class PopupNavigation
     {
@@ -20,6 +21,7 @@ namespace Rg.Plugins.Popup.Services
         public Task PushAsync(PopupPage page, bool animate = true)
         {
             pila.Add(page);
+            page.Parent = Application.Current;
             page.SendAppearing();
             return Task.CompletedTask;
         }
@@ -32,6 +34,7 @@ namespace Rg.Plugins.Popup.Services
                 PopupPage page = pila[pila.Count - 1];
                 pila.RemoveAt(pila.Count - 1);
                 page.SendDisappearing();
+                page.Parent = null;
             }
             return Task.CompletedTask;
         }
