@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Reflection;
+using System.Threading.Tasks;
+using generica;
+using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace generica.Tests
+{
+    /// <summary>
+    /// Starts the program as the launcher does (SplashActivity -> MainActivity -> App), each time
+    /// as a new process with its own HOME, and taps its buttons on the main thread.
+    /// </summary>
+    static class Telefono
+    {
+        const BindingFlags Todo = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+        static Telefono()
+        {
+            // No test reaches the real service: without the replacement, a port where nothing listens.
+            HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9");
+        }
+
+        public static string NuevoHome()
+        {
+            string home = Path.Combine(Path.GetTempPath(), "generica-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(home, "Documents"));
+            return home;
+        }
+
+        public static MainPage Arrancar(string home)
+        {
+            Environment.SetEnvironmentVariable("HOME", home);
+            // A new process: nothing cached from the one before.
+            typeof(App).GetField("dbSettings", Todo).SetValue(null, null);
+            typeof(App).Assembly.GetType("generica.Idiomas.Textos").GetProperty("Culture", Todo).SetValue(null, null);
+            while (PopupNavigation.Instance.PopupStack.Count > 0)
+            {
+                PopupNavigation.PopAsync();
+            }
+            Android.App.Lanzador.Iniciar();
+            return (MainPage)Application.Current.MainPage;
+        }
+
+        public static DatosGlobales Datos { get { return ((MainPage)Application.Current.MainPage).datosGlobales; } }
+
+        public static Task EnMain(Action accion)
+        {
+            return Device.InvokeOnMainThreadAsync(accion);
+        }
+
+        public static Task<T> EnMain<T>(Func<T> funcion)
+        {
+            return Device.InvokeOnMainThreadAsync(funcion);
+        }
+
+        /// <summary>
+        /// Waits, checking on the main thread, until the condition holds.
+        /// </summary>
+        public static async Task Esperar(Func<bool> condicion)
+        {
+            DateTime limite = DateTime.Now.AddSeconds(15);
+            while (!await EnMain(condicion))
+            {
+                if (DateTime.Now > limite)
+                {
+                    throw new TimeoutException();
+                }
+                await Task.Delay(20);
+            }
+        }
+
+        /// <summary>
+        /// The page on top: the last popup, else the last modal page, else the main page.
+        /// </summary>
+        public static Page Arriba
+        {
+            get
+            {
+                if (PopupNavigation.Instance.PopupStack.Count > 0)
+                {
+                    return PopupNavigation.Instance.PopupStack.Last();
+                }
+                IReadOnlyList<Page> modales = Application.Current.MainPage.Navigation.ModalStack;
+                return modales.Count > 0 ? modales.Last() : Application.Current.MainPage;
+            }
+        }
+
+        public static IEnumerable<Element> Elementos(Element raiz)
+        {
+            yield return raiz;
+            foreach (Element hijo in ((IElementController)raiz).LogicalChildren)
+            {
+                foreach (Element e in Elementos(hijo))
+                {
+                    yield return e;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The button of the page on top that runs the handler of that name.
+        /// </summary>
+        public static Button Boton(string manejador)
+        {
+            return Elementos(Arriba).OfType<Button>().First(b =>
+                ((EventHandler)typeof(Button).GetField("Clicked", Todo).GetValue(b))?.GetInvocationList().Any(d => d.Method.Name == manejador) == true);
+        }
+
+        public static Task Pulsar(string manejador)
+        {
+            return Pulsar(Boton(manejador));
+        }
+
+        public static Task Pulsar(Button boton)
+        {
+            return EnMain(() => boton.SendClicked());
+        }
+
+        public static T Campo<T>(object objeto, string nombre)
+        {
+            return (T)objeto.GetType().GetField(nombre, Todo).GetValue(objeto);
+        }
+
+        public static string Textos(Page pagina)
+        {
+            return string.Join(" | ", Elementos(pagina).Select(e => (e as Label)?.Text ?? (e as Button)?.Text).Where(t => !string.IsNullOrEmpty(t)));
+        }
+    }
+}
