@@ -138,7 +138,8 @@ namespace Xamarin.Forms
         }
 
         /// <summary>
-        /// Animations finish at once, as on a phone with animations turned off.
+        /// Animations finish at the next beat, as on a phone with animations turned off; it beats
+        /// every 16 ms while animations run.
         /// </summary>
         class TickerAndroid : Ticker
         {
@@ -147,7 +148,7 @@ namespace Xamarin.Forms
             protected override void EnableTimer()
             {
                 activo = true;
-                Looper.MainLooper.Post(Latido);
+                Latir();
             }
 
             protected override void DisableTimer()
@@ -155,12 +156,16 @@ namespace Xamarin.Forms
                 activo = false;
             }
 
-            void Latido()
+            void Latir()
             {
-                if (activo)
+                Task.Delay(16).ContinueWith(t => Looper.MainLooper.Post(() =>
                 {
-                    SendFinish();
-                }
+                    if (activo)
+                    {
+                        SendFinish();
+                        Latir();
+                    }
+                }));
             }
         }
     }

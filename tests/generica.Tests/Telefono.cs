@@ -9,7 +9,9 @@ using System.Threading.Tasks;
 using generica;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
+using SQLite;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -27,6 +29,30 @@ namespace generica.Tests
         {
             // No test reaches the real service: without the replacement, a port where nothing listens.
             HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9");
+            MessagingCenter.Subscribe<Page, AlertArguments>(Alertas, "Xamarin.SendAlert", (pagina, alerta) => Alertas.Add(alerta.Title));
+        }
+
+        /// <summary>
+        /// The titles of the alerts shown.
+        /// </summary>
+        public static readonly List<string> Alertas = new List<string>();
+
+        public static SQLiteConnection BaseDeDatos(string home)
+        {
+            SQLiteConnection conexion = new SQLiteConnection(Path.Combine(home, "Documents", "SQLiteGO.db3"), true);
+            conexion.CreateTable<Settings>();
+            return conexion;
+        }
+
+        /// <summary>
+        /// The stored Settings rows of that HOME, by key.
+        /// </summary>
+        public static Dictionary<string, Settings> Filas(string home)
+        {
+            using (SQLiteConnection conexion = BaseDeDatos(home))
+            {
+                return conexion.Table<Settings>().ToList().ToDictionary(f => f.Dato);
+            }
         }
 
         public static string NuevoHome()
@@ -42,6 +68,7 @@ namespace generica.Tests
             // A new process: nothing cached from the one before.
             typeof(App).GetField("dbSettings", Todo).SetValue(null, null);
             typeof(App).Assembly.GetType("generica.Idiomas.Textos").GetProperty("Culture", Todo).SetValue(null, null);
+            typeof(MarcTron.Plugin.CrossMTAdmob).GetField("OnUserEarnedReward", Todo).SetValue(MarcTron.Plugin.CrossMTAdmob.Current, null);
             while (PopupNavigation.Instance.PopupStack.Count > 0)
             {
                 PopupNavigation.PopAsync();
@@ -120,9 +147,45 @@ namespace generica.Tests
             return Pulsar(Boton(manejador));
         }
 
-        public static Task Pulsar(Button boton)
+        /// <summary>
+        /// Taps the button once it is enabled, as a user waits for it.
+        /// </summary>
+        public static async Task Pulsar(Button boton)
         {
-            return EnMain(() => boton.SendClicked());
+            await Esperar(() => boton.IsEnabled);
+            await EnMain(() => boton.SendClicked());
+        }
+
+        /// <summary>
+        /// The button of the game board (row 0 the top card, row 1 the bottom one) on a symbol that
+        /// the other card holds too, or, with comun false, on one that it does not hold.
+        /// </summary>
+        public static Button BotonDeSimbolo(Page juego, int fila, bool comun)
+        {
+            List<string> simbolos = Simbolos(juego);
+            List<string> propia = simbolos.GetRange(fila * 8, 8);
+            List<string> otra = simbolos.GetRange((1 - fila) * 8, 8);
+            int columna = propia.FindIndex(s => otra.Contains(s) == comun);
+            return Elementos(juego).OfType<Button>().First(b => b.ClassId == (fila * 8 + columna).ToString());
+        }
+
+        /// <summary>
+        /// The symbol images on the board: the top card's eight, then the bottom card's.
+        /// </summary>
+        public static List<string> Simbolos(Page juego)
+        {
+            return Elementos(juego).OfType<Image>().Select(i => (i.Source as FileImageSource)?.File)
+                .Where(f => f != null && f.StartsWith("X")).ToList();
+        }
+
+        /// <summary>
+        /// Taps a symbol of the board and waits until the cards have been drawn again.
+        /// </summary>
+        public static async Task Acertar(Page juego, int fila)
+        {
+            string antes = string.Join(",", await EnMain(() => Simbolos(juego)));
+            await Pulsar(await EnMain(() => BotonDeSimbolo(juego, fila, true)));
+            await Esperar(() => string.Join(",", Simbolos(juego)) != antes);
         }
 
         public static T Campo<T>(object objeto, string nombre)
