@@ -25,10 +25,18 @@ namespace generica.Tests
     {
         const BindingFlags Todo = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
+        /// <summary>
+        /// No test reaches the real service: without the replacement, the proxy is a port where
+        /// nothing listens.
+        /// </summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void SinRed()
+        {
+            HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9");
+        }
+
         static Telefono()
         {
-            // No test reaches the real service: without the replacement, a port where nothing listens.
-            HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9");
             MessagingCenter.Subscribe<Page, AlertArguments>(Alertas, "Xamarin.SendAlert", (pagina, alerta) => Alertas.Add(alerta.Title));
         }
 
