@@ -156,5 +156,63 @@ namespace generica.Tests
             await Pulsar(await EnMain(() => BotonDeSimbolo(Arriba, 1, false)));
             Assert.True(Datos.playerTirarPiedras.IsPlaying);
         }
+
+        [Fact]
+        public async Task TrasVariasRepeticionesHaceFaltaElVideoYMezclarEmpiezaDeNuevo()
+        {
+            Arrancar(NuevoHome());
+            Datos.config.Jugador1.RetosJugados = 51;
+            Datos.config.TipoJuego = 2;
+            await Pulsar("OnButtonClickedJugar");
+            await Pulsar("OnButtonClickedJugar");
+            Page juego = Arriba;
+
+            // More than 50 challenges: the fifth game ends with the video instead of a replay.
+            for (int partida = 0; partida < 5; partida++)
+            {
+                await Pulsar("BotonSalir_Clicked");
+                // The result, and at the first end the achievement of 50 challenges.
+                while (PopupNavigation.Instance.PopupStack.Count > 0)
+                {
+                    await Pulsar("OkClicked");
+                }
+                await Esperar(() => Campo<Button>(juego, "butRejugar").IsEnabled);
+                Assert.Equal(partida == 4, Campo<Image>(juego, "imgVideo").IsVisible);
+                if (partida < 4)
+                {
+                    await Pulsar(Campo<Button>(juego, "butRejugar"));
+                    Assert.Equal(1, Campo<int>(juego, "estado"));
+                }
+            }
+            await Pulsar(Campo<Button>(juego, "butRejugar"));
+            Assert.Equal((2, 0), (Campo<int>(juego, "estado"), Campo<int>(juego, "numPartidasRepitiendo")));
+            Assert.False(Campo<Image>(juego, "imgVideo").IsVisible);
+
+            string cartas = string.Join(",", Simbolos(juego));
+            await Pulsar(Campo<Button>(juego, "butMezclar"));
+            Assert.Equal(1, Campo<int>(juego, "estado"));
+            Assert.NotEqual(cartas, string.Join(",", Simbolos(juego)));
+        }
+
+        [Fact]
+        public async Task EnLosTiposConIncrementoUnAciertoRapidoDaSegundos()
+        {
+            Arrancar(NuevoHome());
+            Datos.config.TipoJuego = 5;
+            await Pulsar("OnButtonClickedJugar");
+            await Pulsar("OnButtonClickedJugar");
+            Page juego = Arriba;
+            Segundero segundero = Campo<Segundero>(juego, "devTimResolucion");
+            await Esperar(() => segundero.getSegsTranscurridos() >= 3);
+
+            // The first hit comes after the 2.2 s window, the second within it.
+            await Acertar(juego, 1);
+            Assert.False(Datos.playerResuelto1a.IsPlaying);
+            Assert.True(segundero.getSegsTranscurridos() >= 3);
+            await Acertar(juego, 1);
+            Assert.True(Datos.playerResuelto1a.IsPlaying);
+            Assert.Equal(0, segundero.getSegsTranscurridos());
+            Assert.EndsWith(",22,6\n", Datos.Log);
+        }
     }
 }
