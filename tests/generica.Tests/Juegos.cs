@@ -203,12 +203,11 @@ namespace generica.Tests
             await Pulsar("OnButtonClickedJugar");
             Page juego = Arriba;
             Segundero segundero = Campo<Segundero>(juego, "devTimResolucion");
-            await Esperar(() => segundero.getSegsTranscurridos() >= 3);
-
-            // The first hit comes after the 2.2 s window, the second within it.
+            // The first hit comes after the window of 22 tenths, the second within it.
+            await Esperar(() => segundero.getDecsTranscurridas() > 22 && segundero.getSegsTranscurridos() >= 2);
             await Acertar(juego, 1);
             Assert.False(Datos.playerResuelto1a.IsPlaying);
-            Assert.True(segundero.getSegsTranscurridos() >= 3);
+            Assert.True(segundero.getSegsTranscurridos() >= 2);
             await Acertar(juego, 1);
             Assert.True(Datos.playerResuelto1a.IsPlaying);
             Assert.Equal(0, segundero.getSegsTranscurridos());
