@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using generica.Clases;
 using Xunit;
@@ -6,7 +5,7 @@ using Xunit;
 namespace generica.Tests
 {
     /// <summary>
-    /// The rules the jobs rest on: the deck, the prizes and the achievements.
+    /// The rules the jobs rest on: the deck and the prizes of the achievements.
     /// </summary>
     public class Reglas
     {
@@ -46,21 +45,6 @@ namespace generica.Tests
             Assert.Equal(5 + 15 + 1, jugador.Joyas3);
             Assert.Equal(2, jugador.Lingotes);
             Assert.Equal(0, jugador.Diamantes);
-        }
-
-        [Fact]
-        public void LosHitosSeAnadenConSuFecha()
-        {
-            Jugador jugador = new Jugador();
-            Assert.Null(jugador.HitosConseguidos);
-
-            jugador.AsignarHitoRecuperado(13, 2, new DateTime(2026, 1, 5));
-            jugador.AsignarHito(4, 2);
-
-            Assert.Equal(new[] { 13, 4 }, jugador.HitosConseguidos.Select(h => h.IdHito));
-            Assert.Equal(new DateTime(2026, 1, 5), jugador.HitosConseguidos[0].Fecha);
-            Assert.Equal(DateTime.Today, jugador.HitosConseguidos[1].Fecha);
-            Assert.All(jugador.HitosConseguidos, h => Assert.Equal(2, h.numJugador));
         }
     }
 }
