@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Linq;
+using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 
 namespace generica.Tests
@@ -30,7 +31,11 @@ namespace generica.Tests
             {
                 RedirectStandardOutput = true
             });
-            proceso.StandardOutput.ReadLine();
+            // It says when it listens, then each call: its output is read to the end.
+            TaskCompletionSource<bool> escucha = new TaskCompletionSource<bool>();
+            proceso.OutputDataReceived += (s, e) => escucha.TrySetResult(true);
+            proceso.BeginOutputReadLine();
+            escucha.Task.Wait();
             raiz = "http://127.0.0.1:" + puerto + "/lb/";
             HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + puerto);
         }
