@@ -101,6 +101,11 @@ namespace generica.Tests
             Assert.Equal(Color.FromHex("#005BBB"), Campo<Button>(Arriba, "bIdiomaEN").BorderColor);
             Assert.False(Campo<Switch>(Arriba, "swtEfectosDeSonido").IsToggled);
             Assert.Equal("21", Campo<Label>(Arriba, "lblNumParejasDuelo").Text);
+
+            // Leaving by the exit button stores too.
+            await Pulsar("OnButtonRestar");
+            await Pulsar("OnButtonClickedSalir");
+            Assert.Equal(20, Filas(home)["Set_NumParejasDuelo"].IValor);
         }
 
         [Fact]
