@@ -22,6 +22,7 @@ namespace Android.OS
 
         readonly BlockingCollection<Action> cola = new BlockingCollection<Action>();
         readonly Thread hilo;
+        volatile bool terminado;
 
         Looper()
         {
@@ -30,12 +31,17 @@ namespace Android.OS
         }
 
         /// <summary>
-        /// Starts a new main thread; the previous one ends, and what is still posted to it is
-        /// dropped, as when the process ends.
+        /// Starts a new main thread; the previous one ends after what it is running, and what is
+        /// still posted to it is dropped, as when the process ends.
         /// </summary>
         public static void PrepareMainLooper()
         {
-            MainLooper?.Quit();
+            Looper anterior = MainLooper;
+            if (anterior != null)
+            {
+                anterior.Quit();
+                anterior.hilo.Join();
+            }
             MainLooper = new Looper();
         }
 
@@ -77,6 +83,7 @@ namespace Android.OS
 
         public void Quit()
         {
+            terminado = true;
             cola.CompleteAdding();
         }
 
@@ -85,6 +92,10 @@ namespace Android.OS
             SynchronizationContext.SetSynchronizationContext(new Contexto(this));
             foreach (Action accion in cola.GetConsumingEnumerable())
             {
+                if (terminado)
+                {
+                    break;
+                }
                 try
                 {
                     accion();

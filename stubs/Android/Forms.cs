@@ -139,33 +139,27 @@ namespace Xamarin.Forms
 
         /// <summary>
         /// Animations finish at the next beat, as on a phone with animations turned off; it beats
-        /// every 16 ms while animations run.
+        /// every 16 ms on the main thread while animations run.
         /// </summary>
         class TickerAndroid : Ticker
         {
-            bool activo;
+            Timer latido;
 
             protected override void EnableTimer()
             {
-                activo = true;
-                Latir();
+                latido = new Timer(t => Looper.MainLooper.Post(() =>
+                {
+                    if (latido != null)
+                    {
+                        SendFinish();
+                    }
+                }), null, 16, 16);
             }
 
             protected override void DisableTimer()
             {
-                activo = false;
-            }
-
-            void Latir()
-            {
-                Task.Delay(16).ContinueWith(t => Looper.MainLooper.Post(() =>
-                {
-                    if (activo)
-                    {
-                        SendFinish();
-                        Latir();
-                    }
-                }));
+                latido?.Dispose();
+                latido = null;
             }
         }
     }

@@ -210,7 +210,8 @@ namespace generica.Tests
             Assert.True(segundero.getSegsTranscurridos() >= 2);
             await Acertar(juego, 1);
             Assert.True(Datos.playerResuelto1a.IsPlaying);
-            Assert.Equal(0, segundero.getSegsTranscurridos());
+            // Six seconds back, to no less than none (a tick may have come since).
+            Assert.InRange(segundero.getSegsTranscurridos(), 0, 1);
             Assert.EndsWith(",22,6\n", Datos.Log);
         }
     }
