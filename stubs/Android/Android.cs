@@ -152,8 +152,7 @@ namespace Android.Content.PM
     [Flags]
     public enum ConfigChanges
     {
-        Orientation = 128,
-        ScreenSize = 1024
+        Orientation = 128
     }
 }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using generica.Clases;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xunit;

@@ -7,7 +7,6 @@ using System.Net.Http;
 using System.Reflection;
 using System.Threading.Tasks;
 using generica;
-using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using SQLite;
 using Xamarin.Forms;
