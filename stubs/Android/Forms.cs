@@ -174,15 +174,15 @@ namespace Xamarin.Forms.Platform.Android
 
         /// <summary>
         /// Shows the main page, then each modal page and popup as it comes: lays it out on the
-        /// screen, sends Appearing and Disappearing, and prints its texts on one line. An alert is
-        /// printed and answered as if OK were pressed.
+        /// screen, sends Appearing and Disappearing, and prints its texts on one line, a list's rows
+        /// included. An alert is printed with its button and answered as if it were pressed.
         /// </summary>
         protected void LoadApplication(Application application)
         {
             MessagingCenter.Unsubscribe<Page, AlertArguments>(Alertas, "Xamarin.SendAlert");
             MessagingCenter.Subscribe<Page, AlertArguments>(Alertas, "Xamarin.SendAlert", (pagina, alerta) =>
             {
-                Console.WriteLine("[Alert] " + alerta.Title + " | " + alerta.Message + " | " + alerta.Accept);
+                Console.WriteLine("[Alert] " + alerta.Title + " | " + alerta.Message + " | " + (alerta.Accept ?? alerta.Cancel));
                 alerta.SetResult(true);
             });
 
@@ -227,6 +227,13 @@ namespace Xamarin.Forms.Platform.Android
             foreach (Element hijo in ((IElementController)elemento).LogicalChildren)
             {
                 Textos(hijo, textos);
+            }
+            if (elemento is ITemplatedItemsView<Cell> lista)
+            {
+                foreach (Cell celda in lista.TemplatedItems)
+                {
+                    Textos(celda, textos);
+                }
             }
         }
     }
