@@ -50,6 +50,8 @@ namespace generica.Tests
                 }
                 Arrancar(NuevoHome());
                 await Esperar(() => Datos.TablaRecordsMonedas != null);
+                // The lookups read a name's score and its place on the table.
+                Assert.Equal((5, 0), (await new Clases.Records(0).GetRecordUsuario("Marta"), await new Clases.Records(0).GetPosicionUsuario("Marta")));
                 Datos.config.Jugador3.Nombre = "Pedro9";
                 await Pulsar("OnButtonClickedConfiguracion");
                 await Pulsar("OnButtonClickedEditarAllJugadores");

@@ -390,20 +390,20 @@ namespace generica.Clases
         }
 
 
-        public bool AddAllRecords(Clases.Jugador jugador)
+        public async Task<bool> AddAllRecords(Clases.Jugador jugador)
         {
           
            
                 var httpClient = new HttpClient();
                 var uri1 = "http://dreamlo.com/lb/" + ClavePrivadaDe(0) + "/add/" + Uri.EscapeDataString(jugador.Nombre) + "/" + jugador.RecordSurviveDebajo.ToString();
-                httpClient.GetStringAsync(uri1);
+                await httpClient.GetStringAsync(uri1);
                 var uri2 = "http://dreamlo.com/lb/" + ClavePrivadaDe(1) + "/add/" + Uri.EscapeDataString(jugador.Nombre) + "/" + jugador.RecordSurviveTotal.ToString() ;
-                httpClient.GetStringAsync(uri2);
+                await httpClient.GetStringAsync(uri2);
 
                 var uri3 = "http://dreamlo.com/lb/" + ClavePrivadaDe(2) + "/add/" + Uri.EscapeDataString(jugador.Nombre) + "/" + jugador.RecordSurviveEncima.ToString();
-                httpClient.GetStringAsync(uri3);
+                await httpClient.GetStringAsync(uri3);
                 var uri4 = "http://dreamlo.com/lb/" + ClavePrivadaDe(3) + "/add/" + Uri.EscapeDataString(jugador.Nombre) + "/" + jugador.Monedas.ToString() ;
-                httpClient.GetStringAsync(uri4);
+                await httpClient.GetStringAsync(uri4);
 
 
                
@@ -442,6 +442,15 @@ namespace generica.Clases
             uri = "http://dreamlo.com/lb/" + ClavePrivadaDe(3) + "/delete/" + Uri.EscapeDataString(usuario);
             response = await httpClient.GetStringAsync(uri);
 
+            uri = "http://dreamlo.com/lb/" + ClavePrivadaDe(4) + "/delete/" + Uri.EscapeDataString(usuario);
+            response = await httpClient.GetStringAsync(uri);
+
+            uri = "http://dreamlo.com/lb/" + ClavePrivadaDe(5) + "/delete/" + Uri.EscapeDataString(usuario);
+            response = await httpClient.GetStringAsync(uri);
+
+            uri = "http://dreamlo.com/lb/" + ClavePrivadaDe(6) + "/delete/" + Uri.EscapeDataString(usuario);
+            response = await httpClient.GetStringAsync(uri);
+
             return true;
         }
 
@@ -461,7 +470,7 @@ namespace generica.Clases
             if (datos.Count() < 6)
                 return -1;
             else
-                return int.Parse(datos[5]);
+                return int.Parse(datos[1]);
         }
 
         public async Task<int> GetPosicionUsuario(string usuario)
@@ -471,7 +480,7 @@ namespace generica.Clases
             if (datos.Count() < 6)
                 return -1;
             else
-                return int.Parse(datos[1]);
+                return int.Parse(datos[5]);
         }
         public async Task<EntryPipe> GetEntryPipeUsuario(string usuario)
         {
