@@ -2,6 +2,7 @@ using MarcTron.Plugin;
 using MarcTron.Plugin.Controls;
 using MarcTron.Plugin.Extra;
 using System;
+using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using generica.Clases;
@@ -50,7 +51,7 @@ namespace generica
         /// config, so a failed registration leaves the old name in place. An unchanged name skips
         /// every check, so colour-only edits still save.
         /// </summary>
-        private async void Guardar()
+        private async Task Guardar()
         {
             // Si no se ha modificado, sale
             if (datosGlobales.config.JugadorNum(NumJugador).Nombre != eNombre.Text)
@@ -88,9 +89,12 @@ namespace generica
                 PEditarAll.ActualizarNombresYColores();
         }
 
-        private void OnButtonClickedGuardar(object sender, EventArgs args)
+        private async void OnButtonClickedGuardar(object sender, EventArgs args)
         {
-            Guardar();
+            // The button stays off while the name is registered, so a second tap saves nothing twice.
+            ((Button)sender).IsEnabled = false;
+            await Guardar();
+            ((Button)sender).IsEnabled = true;
         }
 
         /// <summary>
@@ -158,6 +162,9 @@ namespace generica
 
         private void OnButtonClickedSalir(object sender, EventArgs args)
         {
+            // Vuelve a poner el color inicial, como Cancelar
+            if (iColorOriginal > 0)
+                DefinirColor(iColorOriginal);
             // No lo guarda y sale
             Navigation.PopModalAsync();
         }

@@ -20,6 +20,11 @@ namespace generica.Tests
         readonly HttpClient cliente = new HttpClient(new HttpClientHandler() { UseProxy = false });
         readonly string raiz;
 
+        /// <summary>
+        /// The lines it has printed: the calls it served.
+        /// </summary>
+        public readonly System.Collections.Concurrent.ConcurrentQueue<string> Llamadas = new System.Collections.Concurrent.ConcurrentQueue<string>();
+
         public Marcadores()
         {
             TcpListener libre = new TcpListener(IPAddress.Loopback, 0);
@@ -33,7 +38,7 @@ namespace generica.Tests
             });
             // It says when it listens, then each call: its output is read to the end.
             TaskCompletionSource<bool> escucha = new TaskCompletionSource<bool>();
-            proceso.OutputDataReceived += (s, e) => escucha.TrySetResult(true);
+            proceso.OutputDataReceived += (s, e) => { Llamadas.Enqueue(e.Data); escucha.TrySetResult(true); };
             proceso.BeginOutputReadLine();
             escucha.Task.Wait();
             raiz = "http://127.0.0.1:" + puerto + "/lb/";

@@ -84,7 +84,9 @@ namespace generica.Tests
                 Assert.Equal("Error", Assert.Single(Alertas));
 
                 await EnMain(() => nombre.Text = "Lucas1");
-                await Pulsar("OnButtonClickedGuardar");
+                // A quick second tap while the name is being registered saves nothing twice.
+                Button guardar = Boton("OnButtonClickedGuardar");
+                await EnMain(() => { guardar.SendClicked(); guardar.SendClicked(); });
                 await Esperar(() => Arriba == todos);
                 Assert.Equal("Lucas1", Campo<Label>(todos, "labelJ1").Text);
                 Assert.Equal("Lucas1", Filas(Environment.GetEnvironmentVariable("HOME"))["NombreJugador1"].SValor);
@@ -100,6 +102,7 @@ namespace generica.Tests
                 {
                     Assert.Equal("Marta 5\nLucas2 0", marcadores.Tabla(tabla));
                 }
+                Assert.Single(marcadores.Llamadas, l => l != null && l.Contains("/pipe-get/Lucas1 "));
             }
         }
 
