@@ -206,10 +206,10 @@ namespace generica
 			// Players are numbered 1 to 4, and the key suffix is "_J" plus that number.
 			for (int i = 1; i < 5; i++)
 			{
-				// Dates are stored as "dd/MM/yyyy" text and parsed with the invariant culture. The
-				// default is DateTime.MinValue, written as "01/01/0001".
-				config.JugadorNum(i).FechaIniRacha = DateTime.ParseExact(RecuperarDatoString("FechaIniRacha_J" + i.ToString(), 0, DateTime.MinValue.ToString("dd/MM/yyyy")), "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
-				config.JugadorNum(i).FechaFinRacha = DateTime.ParseExact(RecuperarDatoString("FechaFinRacha_J" + i.ToString(), 0, DateTime.MinValue.ToString("dd/MM/yyyy")), "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+				// Dates are stored as "dd/MM/yyyy" text, written and parsed with the invariant
+				// culture. The default is DateTime.MinValue, written as "01/01/0001".
+				config.JugadorNum(i).FechaIniRacha = DateTime.ParseExact(RecuperarDatoString("FechaIniRacha_J" + i.ToString(), 0, DateTime.MinValue.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture)), "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+				config.JugadorNum(i).FechaFinRacha = DateTime.ParseExact(RecuperarDatoString("FechaFinRacha_J" + i.ToString(), 0, DateTime.MinValue.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture)), "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 				config.JugadorNum(i).DiasJugadaApp = RecuperarDatoInt("DiasJugadaApp_J" + i.ToString(), 0);
 				config.JugadorNum(i).RecordRacha = RecuperarDatoInt("RecordRacha_J" + i.ToString(), 0);
 				config.JugadorNum(i).RetosJugados = RecuperarDatoInt("RetosJugados_J" + i.ToString(), 0);
@@ -219,15 +219,15 @@ namespace generica
 
 			// On first run the install date defaults to today and is saved, so later runs keep
 			// that first date.
-			config.FechaInstalacionApp = DateTime.ParseExact(RecuperarDatoString("FechaInstalacionApp", 0, DateTime.Now.ToString("dd/MM/yyyy")), "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
-            string stemp = RecuperarDatoString("FechaUltimaUtilizacionApp", 0, DateTime.MinValue.ToString("dd/MM/yyyy"));
+			config.FechaInstalacionApp = DateTime.ParseExact(RecuperarDatoString("FechaInstalacionApp", 0, DateTime.Now.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture)), "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+            string stemp = RecuperarDatoString("FechaUltimaUtilizacionApp", 0, DateTime.MinValue.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture));
             // Stored dates may hold '.' separators instead of '/', so they are normalised before
             // the exact parse, which would otherwise throw.
             stemp = stemp.Replace(".", "/");
             config.FechaUltimaUtilizacionApp = DateTime.ParseExact(stemp, "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
             // The previous last-use date is read into config before it is overwritten with today's
             // date, so config keeps the date of the prior session.
-            ActualizarDatoString("FechaUltimaUtilizacionApp", 0, DateTime.Now.ToString("dd/MM/yyyy"));
+            ActualizarDatoString("FechaUltimaUtilizacionApp", 0, DateTime.Now.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture));
 
 			// For names the second argument is the player number, which is written to IValor when
 			// the row is created.
@@ -472,8 +472,9 @@ namespace generica
         }
 
 		/// <summary>
-		/// The double is written and read with the current culture, so a value such as 0.5 saved
-		/// under a comma-decimal culture is parsed differently after the culture changes.
+		/// The double is written and read with the invariant culture, so the value stays the same
+		/// when the culture changes. A comma, as written before under a comma-decimal culture, is
+		/// read as the decimal point.
 		/// </summary>
 		private double RecuperarDatoDouble(string nombreDato, double dValor)
 		{
@@ -482,7 +483,7 @@ namespace generica
 
 			if (set == null)
 			{
-				set = new Settings() { Dato = nombreDato, IValor = -1, SValor = dValor.ToString() };
+				set = new Settings() { Dato = nombreDato, IValor = -1, SValor = dValor.ToString(System.Globalization.CultureInfo.InvariantCulture) };
 				App.DAUtil_Settings.SaveSettings(set);
 				ret = dValor;
 				settings.Add(set);
@@ -490,7 +491,7 @@ namespace generica
 			}
 			else
 			{
-                ret = Convert.ToDouble(set.SValor);
+                ret = Convert.ToDouble(set.SValor.Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture);
 			}
 
 			return ret;
@@ -503,7 +504,7 @@ namespace generica
 
 			if (set == null)
 			{
-				set = new Settings() { Dato = nombreDato, IValor = -1, SValor = dValor.ToString() };
+				set = new Settings() { Dato = nombreDato, IValor = -1, SValor = dValor.ToString(System.Globalization.CultureInfo.InvariantCulture) };
 				App.DAUtil_Settings.SaveSettings(set);
 				ret = dValor;
 				settings.Add(set);
@@ -512,7 +513,7 @@ namespace generica
 			else
 			{
 				set.IValor = -1;
-				set.SValor = dValor.ToString();
+				set.SValor = dValor.ToString(System.Globalization.CultureInfo.InvariantCulture);
 				App.DAUtil_Settings.EditSettings(set);
 				ret = dValor;
 			}
@@ -797,16 +798,15 @@ namespace generica
                 {
                     foreach (HitoConseguido hitoConseguido in config.JugadorNum(i).HitosConseguidos)
                     {
-                        ActualizarDatoDateTime(DameHito(hitoConseguido.IdHito).NombreDato + "_J" + hitoConseguido.numJugador.ToString(), 0, hitoConseguido.Fecha.ToString("dd/MM/yyyy"));
+                        ActualizarDatoDateTime(DameHito(hitoConseguido.IdHito).NombreDato + "_J" + hitoConseguido.numJugador.ToString(), 0, hitoConseguido.Fecha.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture));
                     }
                 }
             }
         }
 
         /// <summary>
-        /// Deletes the achievement rows from the database only. The rows stay in the in-memory
-        /// settings list, so a later Actualizar call edits a row that no longer exists instead of
-        /// inserting one.
+        /// Deletes the achievement rows from the database and from the in-memory settings list, so
+        /// a later Actualizar call inserts the row again.
         /// </summary>
         public void EliminarHitos()
         {
@@ -819,6 +819,7 @@ namespace generica
                     if (sett != null)
                     {
                         App.DAUtil_Settings.DeleteSettings(sett);
+                        settings.Remove(sett);
                     }
                 }
             }
@@ -833,6 +834,7 @@ namespace generica
                 if (sett != null)
                 {
                     App.DAUtil_Settings.DeleteSettings(sett);
+                    settings.Remove(sett);
                 }
             }
         }
@@ -854,8 +856,8 @@ namespace generica
         {
             for (int i = 1; i < 5; i++)
             {
-                ActualizarDatoString("FechaIniRacha_J" + i.ToString(), 0, config.JugadorNum(i).FechaIniRacha.ToString("dd/MM/yyyy"));
-                ActualizarDatoString("FechaFinRacha_J" + i.ToString(), 0, config.JugadorNum(i).FechaFinRacha.ToString("dd/MM/yyyy"));
+                ActualizarDatoString("FechaIniRacha_J" + i.ToString(), 0, config.JugadorNum(i).FechaIniRacha.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture));
+                ActualizarDatoString("FechaFinRacha_J" + i.ToString(), 0, config.JugadorNum(i).FechaFinRacha.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture));
                 ActualizarDatoInt("DiasJugadaApp_J" + i.ToString(), config.JugadorNum(i).DiasJugadaApp);
                 ActualizarDatoInt("RecordRacha_J" + i.ToString(), config.JugadorNum(i).RecordRacha);
                 ActualizarDatoInt("RetosJugados_J" + i.ToString(), config.JugadorNum(i).RetosJugados);

@@ -33,6 +33,20 @@ namespace generica.Tests
             Assert.Equal(2, Datos.config.VecesIniciadaApp);
             Assert.Equal(2, Filas(home)["VecesIniciadaApp"].IValor);
             Assert.Equal(93, Filas(home).Count);
+
+            // A phone whose dates take hyphens starts, and reads its stored dates back.
+            System.Globalization.CultureInfo.DefaultThreadCurrentCulture = new System.Globalization.CultureInfo("nl-NL");
+            try
+            {
+                home = NuevoHome();
+                Arrancar(home);
+                Arrancar(home);
+                Assert.Equal(System.DateTime.Today, Datos.config.FechaInstalacionApp);
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.DefaultThreadCurrentCulture = null;
+            }
         }
 
         [Fact]
