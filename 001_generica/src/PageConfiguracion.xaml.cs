@@ -23,6 +23,8 @@ namespace generica
 
         string IdiomaPulsado;
 
+        private int iNumParejasDueloOriginal;
+
         
         public PageConfiguracion(DatosGlobales datosGlobales)
         {
@@ -47,6 +49,7 @@ namespace generica
             CrossMTAdmob.Current.LoadRewarded("YOUR_REWARDED_AD_UNIT_ID");
 
             ActualizarDatos();
+            iNumParejasDueloOriginal = datosGlobales.config.NumParejasDuelo;
 
             // These handlers are attached after ActualizarDatos, so the initial values don't fire
             // them. ActualizarDatos sets the slider's enabled state itself.
@@ -78,6 +81,20 @@ namespace generica
                 lblTitulo.FontSize = 35;
             }
             
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            // Only the page on screen hears the reward; it hears it again when it comes back.
+            CrossMTAdmob.Current.OnUserEarnedReward -= Current_OnRewarded;
+            CrossMTAdmob.Current.OnUserEarnedReward += Current_OnRewarded;
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            CrossMTAdmob.Current.OnUserEarnedReward -= Current_OnRewarded;
         }
 
         private void Current_OnRewarded(object sender, MTEventArgs e)
@@ -386,11 +403,12 @@ namespace generica
         }
 
         /// <summary>
-        /// Closes without saving, but steps from OnButtonRestar and OnButtonSumar have already
-        /// changed NumParejasDuelo in memory.
+        /// Closes without saving; the steps from OnButtonRestar and OnButtonSumar, which change
+        /// NumParejasDuelo in memory at once, are undone.
         /// </summary>
         void OnButtonClickedCancelar(object sender, EventArgs args)
         {
+            datosGlobales.config.NumParejasDuelo = iNumParejasDueloOriginal;
             Navigation.PopModalAsync();
         }
   

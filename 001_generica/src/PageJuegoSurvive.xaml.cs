@@ -813,6 +813,13 @@ namespace generica
             }
         }
 
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            // The page is closed: the shared ad service no longer keeps it through its handler.
+            CrossMTAdmob.Current.OnUserEarnedReward -= Current_OnRewarded;
+        }
+
         private void Current_OnRewarded(object sender, MarcTron.Plugin.Extra.MTEventArgs e)
         {
             // Resetting the counter means the next replay tap starts a game instead of asking for

@@ -22,7 +22,7 @@ namespace generica.Droid
             Console.WriteLine(path);
             if (!File.Exists(path))
             {
-                File.Create(path);
+                File.Create(path).Dispose();
             }
             // True makes SQLite-net store DateTime values as ticks.
             SQLiteConnection conn = new SQLiteConnection(path, true);
