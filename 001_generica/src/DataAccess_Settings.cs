@@ -22,7 +22,7 @@ namespace generica
             dbConn.CreateTable<Settings>(); // Create the table based from the column names of Settings.  
         }
 
-        public List<Settings> GetAllSettingss()
+        public List<Settings> GetAllSettings()
         {
             return dbConn.Query<Settings>("Select * From [Settings]");
         }

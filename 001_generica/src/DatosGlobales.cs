@@ -178,7 +178,7 @@ namespace generica
         /// </summary>
         public void RecuperarSettings()
         {
-            List<Settings> lsettings = App.DAUtil_Settings.GetAllSettingss();
+            List<Settings> lsettings = App.DAUtil_Settings.GetAllSettings();
 
             if (lsettings.Count == 0)
             {
@@ -960,15 +960,15 @@ namespace generica
 		public async Task GetLeaderboardPipe()
         {
 
-            Records recorelma = new Records(0);
+            Records rec = new Records(0);
 
-            TablaRecordsDebajo = recorelma.LeaderboardToLeaderboardPipe(await recorelma.GetLeaderboard(0));
-            TablaRecordsTotal = recorelma.LeaderboardToLeaderboardPipe(await recorelma.GetLeaderboard(1));
-            TablaRecordsEncima = recorelma.LeaderboardToLeaderboardPipe(await recorelma.GetLeaderboard(2));
-            TablaRecordsMonedas = recorelma.LeaderboardToLeaderboardPipe(await recorelma.GetLeaderboard(3));
-            TablaRecordsDobleCarta = recorelma.LeaderboardToLeaderboardPipe(await recorelma.GetLeaderboard(4));
-            TablaRecordsIncrementoDebajo = recorelma.LeaderboardToLeaderboardPipe(await recorelma.GetLeaderboard(6));
-            TablaRecordsIncrementoTotal = recorelma.LeaderboardToLeaderboardPipe(await recorelma.GetLeaderboard(5));
+            TablaRecordsDebajo = rec.LeaderboardToLeaderboardPipe(await rec.GetLeaderboard(0));
+            TablaRecordsTotal = rec.LeaderboardToLeaderboardPipe(await rec.GetLeaderboard(1));
+            TablaRecordsEncima = rec.LeaderboardToLeaderboardPipe(await rec.GetLeaderboard(2));
+            TablaRecordsMonedas = rec.LeaderboardToLeaderboardPipe(await rec.GetLeaderboard(3));
+            TablaRecordsDobleCarta = rec.LeaderboardToLeaderboardPipe(await rec.GetLeaderboard(4));
+            TablaRecordsIncrementoDebajo = rec.LeaderboardToLeaderboardPipe(await rec.GetLeaderboard(6));
+            TablaRecordsIncrementoTotal = rec.LeaderboardToLeaderboardPipe(await rec.GetLeaderboard(5));
         }
 
         /// <summary>
@@ -977,44 +977,44 @@ namespace generica
         /// </summary>
         public async Task GetLeaderboardPipe_Debajo()
         {
-            Records recorelma = new Records(0);
-            TablaRecordsDebajo = recorelma.LeaderboardToLeaderboardPipe(await recorelma.GetLeaderboard(0));
+            Records rec = new Records(0);
+            TablaRecordsDebajo = rec.LeaderboardToLeaderboardPipe(await rec.GetLeaderboard(0));
         }
 
         public async Task GetLeaderboardPipe_Total()
         {
-            Records recorelma = new Records(0);
-            TablaRecordsTotal = recorelma.LeaderboardToLeaderboardPipe(await recorelma.GetLeaderboard(1));
+            Records rec = new Records(0);
+            TablaRecordsTotal = rec.LeaderboardToLeaderboardPipe(await rec.GetLeaderboard(1));
         }
 
         public async Task GetLeaderboardPipe_Encima()
         {
-            Records recorelma = new Records(0);
-            TablaRecordsEncima = recorelma.LeaderboardToLeaderboardPipe(await recorelma.GetLeaderboard(2));
+            Records rec = new Records(0);
+            TablaRecordsEncima = rec.LeaderboardToLeaderboardPipe(await rec.GetLeaderboard(2));
         }
 
         public async Task GetLeaderboardPipe_Monedas()
         {
-            Records recorelma = new Records(0);
-            TablaRecordsMonedas = recorelma.LeaderboardToLeaderboardPipe(await recorelma.GetLeaderboard(3));
+            Records rec = new Records(0);
+            TablaRecordsMonedas = rec.LeaderboardToLeaderboardPipe(await rec.GetLeaderboard(3));
         }
 
         public async Task GetLeaderboardPipe_DobleCarta()
         {
-            Records recorelma = new Records(0);
-            TablaRecordsDobleCarta = recorelma.LeaderboardToLeaderboardPipe(await recorelma.GetLeaderboard(4));
+            Records rec = new Records(0);
+            TablaRecordsDobleCarta = rec.LeaderboardToLeaderboardPipe(await rec.GetLeaderboard(4));
         }
 
         public async Task GetLeaderboardPipe_IncrementoDebajo()
         {
-            Records recorelma = new Records(0);
-            TablaRecordsIncrementoDebajo = recorelma.LeaderboardToLeaderboardPipe(await recorelma.GetLeaderboard(6));
+            Records rec = new Records(0);
+            TablaRecordsIncrementoDebajo = rec.LeaderboardToLeaderboardPipe(await rec.GetLeaderboard(6));
         }
 
         public async Task GetLeaderboardPipe_IncrementoTotal()
         {
-            Records recorelma = new Records(0);
-            TablaRecordsIncrementoTotal = recorelma.LeaderboardToLeaderboardPipe(await recorelma.GetLeaderboard(5));
+            Records rec = new Records(0);
+            TablaRecordsIncrementoTotal = rec.LeaderboardToLeaderboardPipe(await rec.GetLeaderboard(5));
         }
 
 

@@ -7,8 +7,6 @@ using Xamarin.Forms.Xaml;
 namespace generica
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-
-    // PARTE DE EDITAR JUGADORES
     public partial class PageEditarAllJugadores : ContentPage
     {
         public DatosGlobales datosGlobales;

@@ -18,7 +18,7 @@ namespace generica
         private int SegsTranscurridos;
         private int DecsTranscurridas;
         private Segundero.Delegado FuncionAInvocar;
-        private Segundero.DelegadoAviso Aviso53;
+        private Segundero.DelegadoAviso Aviso;
 
         private int Segundos = 30;
         private Xamarin.Forms.ProgressBar BarraProgreso;
@@ -38,7 +38,7 @@ namespace generica
             BarraProgreso = progressBar;
 
             FuncionAInvocar += delegado;
-            Aviso53 += delegadoAv;
+            Aviso += delegadoAv;
 
             Segundos = segs;
             SegsTranscurridos = 0;

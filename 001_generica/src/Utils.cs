@@ -109,12 +109,8 @@ namespace generica
             
 
             public const string Set_NumJugadores = "Set_NumJugadores";
-            /// <summary>
-            /// The constant name says Solindo but the stored key says Sonido; only the string value
-            /// is written to storage.
-            /// </summary>
-            public const string Set_SolindoActivado = "Set_SonidoActivado";
-            public const string Set_SolindoVolumen = "Set_SonidoVolumen";
+            public const string Set_SonidoActivado = "Set_SonidoActivado";
+            public const string Set_SonidoVolumen = "Set_SonidoVolumen";
             public const string Set_TipoJuego = "Set_TipoJuego";
             public const string Set_NumParejasDuelo = "Set_NumParejasDuelo";
             public const string Set_IdiomaRecursos = "Set_IdiomaRecursos";
@@ -281,15 +277,14 @@ namespace generica
         }
 
         /// <summary>
-        /// Starts at 1, so a default of 0 is not a valid prize. Jojas is spelt as it stands, while
-        /// the storage keys in Datos use Joyas.
+        /// Starts at 1, so a default of 0 is not a valid prize.
         /// </summary>
         public enum Premio
         {
             Monedas=1,
-            Jojas1=2,
-            Jojas2=3,
-            Jojas3=4,
+            Joyas1=2,
+            Joyas2=3,
+            Joyas3=4,
             Lingotes=5,
             Diamantes=6
 

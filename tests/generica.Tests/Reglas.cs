@@ -38,7 +38,7 @@ namespace generica.Tests
                 jugador.Premiar(hito.Premio());
             }
 
-            // 1-3, 13-16, 18-19: coins; 4, 5, 10: Jojas3; 6, 7, 11: Jojas1; 8, 9, 12: Jojas2; 17, 20: ingots.
+            // 1-3, 13-16, 18-19: coins; 4, 5, 10: Joyas3; 6, 7, 11: Joyas1; 8, 9, 12: Joyas2; 17, 20: ingots.
             Assert.Equal(5 + 5 + 5 + 5 + 50 + 5 + 50 + 5 + 50, jugador.Monedas);
             Assert.Equal(5 + 15 + 1, jugador.Joyas1);
             Assert.Equal(5 + 15 + 1, jugador.Joyas2);

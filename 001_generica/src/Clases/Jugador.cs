@@ -81,13 +81,13 @@ namespace generica.Clases
                 case Utils.Premio.Monedas:
                     Monedas += premio.Cantidad;
                     break;
-                case Utils.Premio.Jojas1:
+                case Utils.Premio.Joyas1:
                     Joyas1 += premio.Cantidad;
                     break;
-                case Utils.Premio.Jojas2:
+                case Utils.Premio.Joyas2:
                     Joyas2 += premio.Cantidad;
                     break;
-                case Utils.Premio.Jojas3:
+                case Utils.Premio.Joyas3:
                     Joyas3 += premio.Cantidad;
                     break;
                 case Utils.Premio.Lingotes:
