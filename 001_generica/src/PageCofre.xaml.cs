@@ -146,8 +146,8 @@ namespace generica
                 }
 
                 // Each streak day is worth 10 coins, so 8 days give 80.
-                lblRacha1.Text = "  " + racha.ToString() + " " + Textos.Cofre_DiasX + " " + (10).ToString() + " = ";
-                lblRacha2.Text = " x " + (racha * 10).ToString() + "  ";
+                lblRacha1.Text = "  " + racha.ToString() + " " + Textos.Cofre_DiasX + " " + Utils.Configuracion.MonedasPorDiaConsecutivo.ToString() + " = ";
+                lblRacha2.Text = " x " + (racha * Utils.Configuracion.MonedasPorDiaConsecutivo).ToString() + "  ";
                 imgCheckRacha.IsVisible = hoy;
 
             }

@@ -472,7 +472,7 @@ namespace generica
             }
 
             // Sólo si ya han transcurrido al menos 150 segundos desde la carga del anterior anuncio
-            if (DateTime.Now - dtUltimaVis > TimeSpan.FromSeconds(150))
+            if (DateTime.Now - dtUltimaVis > TimeSpan.FromSeconds(Utils.Configuracion.MinSegundosCambiarAnuncios))
             {
                 dtUltimaVis = DateTime.Now;
 

@@ -275,7 +275,7 @@ namespace generica
 
             // The timer must exist before estado becomes 1, because taps and the combo logic read
             // it.
-            devTimResolucion = new Segundero(TiempoAcabado,MostrarAvisoTiempo,null,barra,null,60, (double)(yE-300),(double)xE);
+            devTimResolucion = new Segundero(TiempoAcabado,MostrarAvisoTiempo,null,barra,null,Utils.Configuracion.TiempoReto, (double)(yE-300),(double)xE);
             estado = 1;
         }
 
@@ -293,7 +293,7 @@ namespace generica
                 // A video is required after 4 or more replays for players with more than 50
                 // challenges played, or after 10 or more replays for anyone. BotonRejugar_Clicked
                 // checks the same rule, so the two conditions must stay identical.
-                if ((numPartidasRepitiendo >= 4 &&datosGlobales.config.JugadorActual.RetosJugados>50 )||numPartidasRepitiendo >= 10)
+                if ((numPartidasRepitiendo >= Utils.Configuracion.NUM_PARTIDAS_VIDEO &&datosGlobales.config.JugadorActual.RetosJugados>50 )||numPartidasRepitiendo >= Utils.Configuracion.NUM_PARTIDAS_VIDEO_PRINCIPIO)
                 {
                     DatosConfigEtc.PosponerBoton(butMezclar, imgMezclar,imgVideo);
                 }
@@ -378,7 +378,7 @@ namespace generica
          
             // Only games with more than 5 points count toward challenges played, streaks and
             // streak coins.
-            if(punt2>5)//Para evitar resultados "típicos" en segundos flojos
+            if(punt2>Utils.Configuracion.MinimoPuntosActualizarRacha)//Para evitar resultados "típicos" en segundos flojos
             {
                 datosGlobales.config.JugadorActual.RetosJugados++;
                
@@ -392,7 +392,7 @@ namespace generica
                     // The streak counts inclusive days. If it started 3 days ago, racha is 4 and
                     // the player gains 40 coins.
                     racha = (DateTime.Today - datosGlobales.config.JugadorActual.FechaIniRacha).Days + 1;
-                    datosGlobales.config.JugadorActual.Monedas = datosGlobales.config.JugadorActual.Monedas+ (racha) * 10;
+                    datosGlobales.config.JugadorActual.Monedas = datosGlobales.config.JugadorActual.Monedas+ (racha) * Utils.Configuracion.MonedasPorDiaConsecutivo;
                     datosGlobales.config.JugadorActual.FechaFinRacha = DateTime.Today;
                     
 
@@ -408,7 +408,7 @@ namespace generica
 
                     datosGlobales.config.JugadorActual.FechaIniRacha = DateTime.Today;
                     datosGlobales.config.JugadorActual.FechaFinRacha = DateTime.Today;
-                    datosGlobales.config.JugadorActual.Monedas = datosGlobales.config.JugadorActual.Monedas+ 10;
+                    datosGlobales.config.JugadorActual.Monedas = datosGlobales.config.JugadorActual.Monedas+ Utils.Configuracion.MonedasPorDiaConsecutivo;
                    
                     datosGlobales.config.JugadorActual.DiasJugadaApp++;
                     racha = 1;
@@ -714,7 +714,7 @@ namespace generica
         {
             // When a video is required, the button only shows the rewarded ad and loads the next
             // one. The counter is reset in Current_OnRewarded, not here.
-            if ((numPartidasRepitiendo >= 4 &&datosGlobales.config.JugadorActual.RetosJugados>50 )||numPartidasRepitiendo >= 10)
+            if ((numPartidasRepitiendo >= Utils.Configuracion.NUM_PARTIDAS_VIDEO &&datosGlobales.config.JugadorActual.RetosJugados>50 )||numPartidasRepitiendo >= Utils.Configuracion.NUM_PARTIDAS_VIDEO_PRINCIPIO)
             {
                 MarcTron.Plugin.CrossMTAdmob.Current.ShowRewarded();
                 MarcTron.Plugin.CrossMTAdmob.Current.LoadRewarded("YOUR_ADMOB_REWARDED_AD_UNIT_ID");
@@ -736,7 +736,7 @@ namespace generica
 
                 // The four-argument TimeSpan is days, hours, minutes and seconds, so this is 150
                 // seconds. The banner is rebuilt at most that often.
-                if (DateTime.Now - dtUltimaVis > new System.TimeSpan(0, 0, 0, 150))
+                if (DateTime.Now - dtUltimaVis > new System.TimeSpan(0, 0, 0, Utils.Configuracion.MinSegundosCambiarAnuncios))
                 {
                     dtUltimaVis = DateTime.Now;
 
@@ -764,7 +764,7 @@ namespace generica
                 // for the new game.
                 RedibujarCartas();
 
-                devTimResolucion = new Segundero(TiempoAcabado, MostrarAvisoTiempo, null,barra, null, 60,(double)(yE-300), (double)xE);
+                devTimResolucion = new Segundero(TiempoAcabado, MostrarAvisoTiempo, null,barra, null, Utils.Configuracion.TiempoReto,(double)(yE-300), (double)xE);
                 estado = 1;
             }
         }
@@ -836,37 +836,37 @@ namespace generica
         /// </summary>
         void ControlarCombosTrasAcierto(int pulsado)
         {
-            int incremento = 6;
-            int decimasParaIncremento = 17;
+            int incremento = Utils.Configuracion.SegsIncrementoDebajo;
+            int decimasParaIncremento = Utils.Configuracion.DecimasIncrementoDebajo;
             // Both values shrink by 1 every 30 total points. The bonus has a minimum of 4 and the
             // window a minimum of 10 tenths. At a total of 60, the bonus is 4 and the window is
             // 15.
             incremento = incremento - (punt1 + punt2) / 30;
             decimasParaIncremento = decimasParaIncremento - (punt1 + punt2) / 30;
-            if (incremento < 4)
+            if (incremento < Utils.Configuracion.SegsIncrementoDebajo_min)
             {
-                incremento = 4;
+                incremento = Utils.Configuracion.SegsIncrementoDebajo_min;
             }
-            if (decimasParaIncremento < 10)
+            if (decimasParaIncremento < Utils.Configuracion.DecimasIncrementoDebajo_min)
             {
-                decimasParaIncremento = 10;
+                decimasParaIncremento = Utils.Configuracion.DecimasIncrementoDebajo_min;
             }
 
 
             // Mode 5 uses a wider window, starting at 22 tenths with a minimum of 14. At a total
             // of 60 it is 20.
             if(datosGlobales.config.TipoJuego==5){
-                incremento = 6;
-                decimasParaIncremento = 22;
+                incremento = Utils.Configuracion.SegsIncrementoTotal;
+                decimasParaIncremento = Utils.Configuracion.DecimasIncrementoTotal;
                 incremento = incremento - (punt1 + punt2) / 30;
                 decimasParaIncremento = decimasParaIncremento - (punt1 + punt2) / 30;
-                if (incremento < 4)
+                if (incremento < Utils.Configuracion.SegsIncrementoTotal_min)
                 {
-                    incremento = 4;
+                    incremento = Utils.Configuracion.SegsIncrementoTotal_min;
                 }
-                if (decimasParaIncremento < 14)
+                if (decimasParaIncremento < Utils.Configuracion.DecimasIncrementoTotal_min)
                 {
-                    decimasParaIncremento = 14;
+                    decimasParaIncremento = Utils.Configuracion.DecimasIncrementoTotal_min;
                 }
             }
             System.Console.WriteLine("incremnto: "+incremento.ToString());

@@ -53,8 +53,8 @@ namespace generica
                     GridDias.Children.Add(diaCalendario1, i, j);
                 }                
             }
-            lblMonedas1.Text = "  "+ numDias.ToString() + " " + Idiomas.Textos.Mensaje_DiasX + " " + 10.ToString() + " = ";
-            lblMonedas2.Text = " x " + (numDias * 10).ToString() + "  "; ;
+            lblMonedas1.Text = "  "+ numDias.ToString() + " " + Idiomas.Textos.Mensaje_DiasX + " " + Utils.Configuracion.MonedasPorDiaConsecutivo.ToString() + " = ";
+            lblMonedas2.Text = " x " + (numDias * Utils.Configuracion.MonedasPorDiaConsecutivo).ToString() + "  "; ;
             lblTituloRacha.Text = "¡" + numDias.ToString() + " "+ Idiomas.Textos.Mensaje_DiasConsecutivos +"!";
         }
 

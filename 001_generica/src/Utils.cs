@@ -31,7 +31,7 @@ namespace generica
             public const int SegsIncrementoTotal_min = 4; // Tipo = 5
 
             /// <summary>
-            /// A streak is only updated once at least this many points are reached.
+            /// A streak is only updated when a game scores more than this many points.
             /// </summary>
             public const int MinimoPuntosActualizarRacha = 5;
 
