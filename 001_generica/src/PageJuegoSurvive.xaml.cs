@@ -174,7 +174,7 @@ namespace generica
             // The second circle sits in the bottom-right corner of the board, matching the row 1
             // offset (width - diametro, yE - diametro) used for buttons and images.
             elipseAuxArriba.TranslationY = datosGlobales.height - ALTO_CABECERA_PUBLI - (diametro);
-            elipseAuxArriba.TranslationX = (double)(datosGlobales.width - diametro);
+            elipseAuxArriba.TranslationX = datosGlobales.width - diametro;
             elipseAuxArriba.HeightRequest = diametro;
             elipseAuxArriba.WidthRequest = diametro;
             elipseAuxArriba.Fill = Brush.White;
@@ -188,12 +188,12 @@ namespace generica
 
                 imgIncremento = new Image() { Source = "masTiempo.png", IsVisible = true };
                 AbsoluteLyoutTableroJuego.Children.Add(imgIncremento);
-                AbsoluteLayout.SetLayoutBounds(imgIncremento, new Rectangle((double)(5), (double)(yE - 130), 50, 50));
+                AbsoluteLayout.SetLayoutBounds(imgIncremento, new Rectangle(5, yE - 130, 50, 50));
                 imgIncremento.Opacity = 0;
 
                 lblLog = new Label() { IsVisible = true, FontSize=15 };
                 AbsoluteLyoutTableroJuego.Children.Add(lblLog);
-                AbsoluteLayout.SetLayoutBounds(lblLog, new Rectangle((double)(xE-100), (double)(0), 100, 50));
+                AbsoluteLayout.SetLayoutBounds(lblLog, new Rectangle(xE-100, 0, 100, 50));
 
             }
 			for(int fila=0;fila<2;fila++)
@@ -215,12 +215,12 @@ namespace generica
                 // The centre symbol's top-left corner is at 10/6 of an image, so its centre lands
                 // at 13/6 of an image, which is the circle's centre. Row 1 is shifted by the
                 // bottom-right circle's offset.
-                AbsoluteLayout.SetLayoutBounds(matBotones[fila, 0], new Rectangle((double)(anchoImagen*10/6 + fila * (datosGlobales.width-diametro)), (double)((anchoImagen * 10 / 6) + fila * ((datosGlobales.height - ALTO_CABECERA_PUBLI) - diametro)), anchoImagen, anchoImagen));
+                AbsoluteLayout.SetLayoutBounds(matBotones[fila, 0], new Rectangle(anchoImagen*10/6 + fila * (datosGlobales.width-diametro), (anchoImagen * 10 / 6) + fila * ((datosGlobales.height - ALTO_CABECERA_PUBLI) - diametro), anchoImagen, anchoImagen));
 
                 AbsoluteLyoutTableroJuego.Children.Add(marcador1);
-                AbsoluteLayout.SetLayoutBounds(marcador1,new Rectangle((double)(0), (double)(((diametro)-anchoImagen*3/4)), (double)anchoImagen, (double)anchoImagen));
+                AbsoluteLayout.SetLayoutBounds(marcador1,new Rectangle(0, ((diametro)-anchoImagen*3/4), anchoImagen, anchoImagen));
                 AbsoluteLyoutTableroJuego.Children.Add(marcador2);
-                AbsoluteLayout.SetLayoutBounds(marcador2, new Rectangle((double)(datosGlobales.width-(double)anchoImagen), (double)(datosGlobales.height - ALTO_CABECERA_PUBLI - (diametro) - anchoImagen*1/4), (double)anchoImagen, (double)anchoImagen));
+                AbsoluteLayout.SetLayoutBounds(marcador2, new Rectangle(datosGlobales.width-anchoImagen, datosGlobales.height - ALTO_CABECERA_PUBLI - (diametro) - anchoImagen*1/4, anchoImagen, anchoImagen));
                   for (int columna = 1; columna < 8; columna++)
 				{
 
@@ -228,11 +228,11 @@ namespace generica
 					// The outer symbols start at 1/6 of an image from the top. With AnchorY = 2
 					// the pivot is two image heights lower, at 13/6 of an image, which is the
 					// circle's centre, so rotating moves them around the centre symbol.
-					AbsoluteLayout.SetLayoutBounds(matBotones[fila,columna],new Rectangle((double)(anchoImagen*10/6 + fila * (datosGlobales.width-diametro)), (double)((anchoImagen / 6) + fila * ((datosGlobales.height - ALTO_CABECERA_PUBLI) - diametro)), (double)anchoImagen, (double)anchoImagen));
+					AbsoluteLayout.SetLayoutBounds(matBotones[fila,columna],new Rectangle(anchoImagen*10/6 + fila * (datosGlobales.width-diametro), (anchoImagen / 6) + fila * ((datosGlobales.height - ALTO_CABECERA_PUBLI) - diametro), anchoImagen, anchoImagen));
  					matBotones[fila,columna].AnchorY=2;
  					// Integer division gives the angles 51, 102, 154, 205, 257 and 308 for columns
  					// 1 to 6, and column 7 gives 360, which is the same as 0.
- 					matBotones[fila,columna].Rotation =  (double)(columna * 360 / 7);
+ 					matBotones[fila,columna].Rotation =  columna * 360 / 7;
 
 				}
 				
@@ -241,41 +241,41 @@ namespace generica
             AbsoluteLyoutTableroJuego.Children.Add(imgRejugar);
             // In the modes with a shuffle button, the replay button moves right by one image width
             // to leave room for it on the left.
-            AbsoluteLayout.SetLayoutBounds(imgRejugar, new Rectangle((double)(xE/2+anchoImagen*1/3-(esTipoJuegoDEBAJO?0:anchoImagen)), (double)(yE/2-anchoImagen*2/3), (double)(anchoImagen*4/3), (double)(anchoImagen*4/3)));
+            AbsoluteLayout.SetLayoutBounds(imgRejugar, new Rectangle(xE/2+anchoImagen*1/3-(esTipoJuegoDEBAJO?0:anchoImagen), yE/2-anchoImagen*2/3, anchoImagen*4/3, anchoImagen*4/3));
             imgVideo = new Image() { Source = "video.png", IsVisible = false };
             AbsoluteLyoutTableroJuego.Children.Add(imgVideo);
-            AbsoluteLayout.SetLayoutBounds(imgVideo, new Rectangle((double)(xE / 2 + anchoImagen * 1 / 2), (double)(yE / 2 - anchoImagen * 1 / 2), (double)(anchoImagen), (double)(anchoImagen)));
+            AbsoluteLayout.SetLayoutBounds(imgVideo, new Rectangle(xE / 2 + anchoImagen * 1 / 2, yE / 2 - anchoImagen * 1 / 2, anchoImagen, anchoImagen));
             butRejugar = new Button() { BackgroundColor = Color.Transparent, BorderWidth = 0, IsVisible = false };
             butRejugar.IsEnabled = false;
             butRejugar.Clicked += BotonRejugar_Clicked;
             AbsoluteLyoutTableroJuego.Children.Add(butRejugar);
-            AbsoluteLayout.SetLayoutBounds(butRejugar, new Rectangle((double)(xE / 2 + anchoImagen * 1 / 3 - (esTipoJuegoDEBAJO ?0:anchoImagen)), (double)(yE / 2 - anchoImagen * 2 / 3), (double)(anchoImagen * 4 / 3), (double)(anchoImagen * 4 / 3)));
+            AbsoluteLayout.SetLayoutBounds(butRejugar, new Rectangle(xE / 2 + anchoImagen * 1 / 3 - (esTipoJuegoDEBAJO ?0:anchoImagen), yE / 2 - anchoImagen * 2 / 3, anchoImagen * 4 / 3, anchoImagen * 4 / 3));
             if (esTipoJuegoDEBAJO)
             {
                 imgMezclar = new Image() { Source = "shuffle.png", IsVisible = false };
                 AbsoluteLyoutTableroJuego.Children.Add(imgMezclar);
-                AbsoluteLayout.SetLayoutBounds(imgMezclar, new Rectangle((double)(xE / 2 - anchoImagen *5/3), (double)(yE / 2 - anchoImagen * 2 / 3), (double)(anchoImagen * 4 / 3), (double)(anchoImagen * 4 / 3)));
+                AbsoluteLayout.SetLayoutBounds(imgMezclar, new Rectangle(xE / 2 - anchoImagen *5/3, yE / 2 - anchoImagen * 2 / 3, anchoImagen * 4 / 3, anchoImagen * 4 / 3));
             
                 butMezclar = new Button() { BackgroundColor = Color.Transparent, BorderWidth = 0,IsVisible=false };
                 butMezclar.IsEnabled = true;
                 butMezclar.Clicked += BotonMezclar_Clicked;
                 AbsoluteLyoutTableroJuego.Children.Add(butMezclar);
-                AbsoluteLayout.SetLayoutBounds(butMezclar, new Rectangle((double)(xE/2- anchoImagen*5/3), (double)(yE / 2 - anchoImagen * 2 / 3), (double)(anchoImagen *4/ 3), (double)(anchoImagen *4/ 3)));
+                AbsoluteLayout.SetLayoutBounds(butMezclar, new Rectangle(xE/2- anchoImagen*5/3, yE / 2 - anchoImagen * 2 / 3, anchoImagen *4/ 3, anchoImagen *4/ 3));
             }
 
             imgSalir = new Image() { Source = "atras.png", IsVisible = true};
             AbsoluteLyoutTableroJuego.Children.Add(imgSalir);
-            AbsoluteLayout.SetLayoutBounds(imgSalir, new Rectangle((double)(5), (double)(yE - 70), 50, 50));
+            AbsoluteLayout.SetLayoutBounds(imgSalir, new Rectangle(5, yE - 70, 50, 50));
             bSalir = new Button() { BackgroundColor = Color.Transparent, BorderWidth = 0, IsVisible = true };
             bSalir.IsEnabled = true;
             bSalir.Clicked += BotonSalir_Clicked;
             AbsoluteLyoutTableroJuego.Children.Add(bSalir);
-            AbsoluteLayout.SetLayoutBounds(bSalir, new Rectangle((double)(5), (double)(yE - 70), 50, 50));
+            AbsoluteLayout.SetLayoutBounds(bSalir, new Rectangle(5, yE - 70, 50, 50));
             estado = 0;
 
             // The timer must exist before estado becomes 1, because taps and the combo logic read
             // it.
-            devTimResolucion = new Segundero(TiempoAcabado,MostrarAvisoTiempo,null,barra,null,Utils.Configuracion.TiempoReto, (double)(yE-300),(double)xE);
+            devTimResolucion = new Segundero(TiempoAcabado,MostrarAvisoTiempo,null,barra,null,Utils.Configuracion.TiempoReto, yE-300,xE);
             estado = 1;
         }
 
@@ -479,7 +479,7 @@ namespace generica
 
 
                 AbsoluteLyoutTableroJuego.Children.Add(imgAux);
-                AbsoluteLayout.SetLayoutBounds(imgAux, new Rectangle((double)(anchoImagen*10/6 + fila * (datosGlobales.width-diametro)), (double)((anchoImagen * 10 / 6) + fila * ((datosGlobales.height - ALTO_CABECERA_PUBLI) - diametro)), anchoImagen, anchoImagen));
+                AbsoluteLayout.SetLayoutBounds(imgAux, new Rectangle(anchoImagen*10/6 + fila * (datosGlobales.width-diametro), (anchoImagen * 10 / 6) + fila * ((datosGlobales.height - ALTO_CABECERA_PUBLI) - diametro), anchoImagen, anchoImagen));
                 matImagenes[fila, 0] = imgAux;
                 for (int columna = 1; columna < 8; columna++)
                 {
@@ -487,9 +487,9 @@ namespace generica
 
 
                     AbsoluteLyoutTableroJuego.Children.Add(imgAux2);
-			        AbsoluteLayout.SetLayoutBounds(imgAux2,new Rectangle((double)(anchoImagen*10/6 + fila * (datosGlobales.width-diametro)), (double)((anchoImagen / 6) + fila * ((datosGlobales.height - ALTO_CABECERA_PUBLI) - diametro)), (double)anchoImagen, (double)anchoImagen));
+			        AbsoluteLayout.SetLayoutBounds(imgAux2,new Rectangle(anchoImagen*10/6 + fila * (datosGlobales.width-diametro), (anchoImagen / 6) + fila * ((datosGlobales.height - ALTO_CABECERA_PUBLI) - diametro), anchoImagen, anchoImagen));
  					imgAux2.AnchorY=2;
- 					imgAux2.Rotation =  (double)(columna * 360 / 7);
+ 					imgAux2.Rotation =  columna * 360 / 7;
                     matImagenes[fila, columna] = imgAux2;
 
                 }
@@ -764,7 +764,7 @@ namespace generica
                 // for the new game.
                 RedibujarCartas();
 
-                devTimResolucion = new Segundero(TiempoAcabado, MostrarAvisoTiempo, null,barra, null, Utils.Configuracion.TiempoReto,(double)(yE-300), (double)xE);
+                devTimResolucion = new Segundero(TiempoAcabado, MostrarAvisoTiempo, null,barra, null, Utils.Configuracion.TiempoReto,yE-300, xE);
                 estado = 1;
             }
         }
@@ -795,14 +795,9 @@ namespace generica
 
         protected override bool OnBackButtonPressed()
         {
-            bool resultado = false;
-
-
             // The same rule applies here. If terminar() returns true, the back press is consumed
             // and the page stays open.
-            resultado = this.devTimResolucion.terminar();
-
-            if (resultado == false)
+            if (!this.devTimResolucion.terminar())
             {
                 datosGlobales.pageJugarLlamada.PonerRecords();
                 return base.OnBackButtonPressed();
@@ -878,7 +873,7 @@ namespace generica
                 // The marker is placed on the tapped symbol. AnchorY and rotation are copied from
                 // the layout so that it lands on outer symbols too, with AnchorY 0 for the centre
                 // symbol.
-                AbsoluteLayout.SetLayoutBounds(imgIncremento, new Rectangle((double)(matImagenes[1, pulsado].X), (double)(matImagenes[1, pulsado].Y), (double)(anchoImagen), (double)(anchoImagen)));
+                AbsoluteLayout.SetLayoutBounds(imgIncremento, new Rectangle(matImagenes[1, pulsado].X, matImagenes[1, pulsado].Y, anchoImagen, anchoImagen));
 
                 if (pulsado != 0)
                 {
@@ -888,12 +883,12 @@ namespace generica
                 {
                     imgIncremento.AnchorY = 0;
                 }
-                imgIncremento.Rotation = (double)(pulsado * 360 / 7);
+                imgIncremento.Rotation = pulsado * 360 / 7;
             	imgIncremento.Scale=1;
                 imgIncremento.Opacity = 1;
                 // These animations are not awaited, so the growth and the fade run together.
                 imgIncremento.ScaleTo(1.8,300, null);//Ojo que pone el valor absoluto, se quiere ver como un pqueñp incremento
-                imgIncremento.FadeTo(0, (uint)350, null);
+                imgIncremento.FadeTo(0, 350, null);
             	
                 datosGlobales.playerResuelto1a_Play();
             

@@ -76,7 +76,7 @@ namespace generica
             if (BarraProgreso != null)
             {
                 // Segs must not be zero, or this divides by zero.
-                BarraProgreso.Progress = (double)(SegsTranscurridos) / (double)Segundos;
+                BarraProgreso.Progress = (double)SegsTranscurridos / Segundos;
             }
 
             // Both timers stop before the callback, so no further tick can call it a second time.

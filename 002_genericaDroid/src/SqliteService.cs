@@ -25,9 +25,7 @@ namespace generica.Droid
                 File.Create(path).Dispose();
             }
             // True makes SQLite-net store DateTime values as ticks.
-            SQLiteConnection conn = new SQLiteConnection(path, true);
-            // Return the database connection 
-            return conn;
+            return new SQLiteConnection(path, true);
         }
     }
 }

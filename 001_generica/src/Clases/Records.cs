@@ -229,8 +229,7 @@ namespace generica.Clases
 
             if (response.Contains("["))
             {
-                TablaRecords tabla = JsonConvert.DeserializeObject<TablaRecords>(response);
-                return tabla;
+                return JsonConvert.DeserializeObject<TablaRecords>(response);
             }
             else
             {
@@ -385,7 +384,7 @@ namespace generica.Clases
             CambiaATabla(idTabla);
             var httpClient = new HttpClient();
             var uri = "http://dreamlo.com/lb/" + ClavePrivada + "/add/" + Uri.EscapeDataString(usuario) + "/" + iRecord.ToString()+ "/" + segundos.ToString();
-            string response = await httpClient.GetStringAsync(uri);
+            await httpClient.GetStringAsync(uri);
             return true;
         }
 
@@ -415,7 +414,7 @@ namespace generica.Clases
         {
             var httpClient = new HttpClient();
             var uri = "http://dreamlo.com/lb/" + ClavePrivada + "/delete/" + Uri.EscapeDataString(usuario);
-            string response = await httpClient.GetStringAsync(uri);
+            await httpClient.GetStringAsync(uri);
             return true;
         }
 
@@ -423,7 +422,7 @@ namespace generica.Clases
         {
             var httpClient = new HttpClient();
             var uri = "http://dreamlo.com/lb/" + ClavePrivadaDe(idTabla) + "/delete/" + Uri.EscapeDataString(usuario);
-            string response = await httpClient.GetStringAsync(uri);
+            await httpClient.GetStringAsync(uri);
             return true;
         }
 
@@ -431,25 +430,25 @@ namespace generica.Clases
         {
             var httpClient = new HttpClient();
             var uri = "http://dreamlo.com/lb/" + ClavePrivadaDe(0) + "/delete/" + Uri.EscapeDataString(usuario);
-            string response = await httpClient.GetStringAsync(uri);
+            await httpClient.GetStringAsync(uri);
 
             uri = "http://dreamlo.com/lb/" + ClavePrivadaDe(1) + "/delete/" + Uri.EscapeDataString(usuario);
-            response = await httpClient.GetStringAsync(uri);
+            await httpClient.GetStringAsync(uri);
 
             uri = "http://dreamlo.com/lb/" + ClavePrivadaDe(2) + "/delete/" + Uri.EscapeDataString(usuario);
-            response = await httpClient.GetStringAsync(uri);
+            await httpClient.GetStringAsync(uri);
 
             uri = "http://dreamlo.com/lb/" + ClavePrivadaDe(3) + "/delete/" + Uri.EscapeDataString(usuario);
-            response = await httpClient.GetStringAsync(uri);
+            await httpClient.GetStringAsync(uri);
 
             uri = "http://dreamlo.com/lb/" + ClavePrivadaDe(4) + "/delete/" + Uri.EscapeDataString(usuario);
-            response = await httpClient.GetStringAsync(uri);
+            await httpClient.GetStringAsync(uri);
 
             uri = "http://dreamlo.com/lb/" + ClavePrivadaDe(5) + "/delete/" + Uri.EscapeDataString(usuario);
-            response = await httpClient.GetStringAsync(uri);
+            await httpClient.GetStringAsync(uri);
 
             uri = "http://dreamlo.com/lb/" + ClavePrivadaDe(6) + "/delete/" + Uri.EscapeDataString(usuario);
-            response = await httpClient.GetStringAsync(uri);
+            await httpClient.GetStringAsync(uri);
 
             return true;
         }
@@ -458,9 +457,7 @@ namespace generica.Clases
         {
             var httpClient = new HttpClient();
             var uri = "http://dreamlo.com/lb/" + ClavePublica + "/pipe-get/" + Uri.EscapeDataString(usuario);
-            string response = await httpClient.GetStringAsync(uri);
-
-            return response;
+            return await httpClient.GetStringAsync(uri);
         }
 
         public async Task<int> GetRecordUsuario(string usuario)
